@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene identifiers for the mini game and the main game.
+/// </summary>
+public enum SceneType
+{
+    wawajiScene,
+    gameMain,
+}
