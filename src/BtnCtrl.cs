@@ -56,7 +56,7 @@ public class BtnCtrl : MonoBehaviour, IPointerUpHandler, IPointerExitHandler, IP
         if (mMove)
         {
             // A claw cycle cancels the hold so the claw cannot be steered while grabbing.
-            if(clawArm.GetComponent<WawajiCtrl>().IsClawing)
+            if(clawArm.parent.GetComponent<WawajiCtrl>().IsClawing)
             {
                 mMove = false;
             }
@@ -74,48 +74,48 @@ public class BtnCtrl : MonoBehaviour, IPointerUpHandler, IPointerExitHandler, IP
         switch (type)
         {
             case CtrlBtnType.up:
-                // Each direction moves along one axis at 2 units per second, and the clamp
-                // compares the random val, not the position, against the 0.75 range.
-                if (mArm.localPosition.x >= mWidthRange)
+                // Each direction moves along one axis at 2 units per second and stops at the edge
+                // of its range: local y within mYRange, local x within mWidthRange.
+                if (mArm.localPosition.y <= mYRange)
                 {
-                    mArm.localPosition += Vector3.back * 2f * Time.deltaTime;
+                    mArm.localPosition += Vector3.up * 2f * Time.deltaTime;
 
-                    if (val * 0.5f >= mWidthRange)
+                    if (mArm.localPosition.y >= mYRange)
                     {
-                        mArm.localPosition = new Vector3(mWidthRange, mArm.localPosition.y, mArm.localPosition.z);
+                        mArm.localPosition = new Vector3(mArm.localPosition.x, mYRange, mArm.localPosition.z);
                     }
                 }
                 break;
             case CtrlBtnType.down:
-                if (mArm.localPosition.x <= -mWidthRange)
+                if (mArm.localPosition.y >= -mYRange)
                 {
-                    mArm.localPosition += Vector3.forward * 2f * Time.deltaTime;
+                    mArm.localPosition += Vector3.down * 2f * Time.deltaTime;
 
-                    if (val * 0.5f <= -mWidthRange)
+                    if (mArm.localPosition.y <= -mYRange)
+                    {
+                        mArm.localPosition = new Vector3(mArm.localPosition.x, -mYRange, mArm.localPosition.z);
+                    }
+                }
+                break;
+            case CtrlBtnType.right:
+                if (mArm.localPosition.x >= -mWidthRange)
+                {
+                    mArm.localPosition += Vector3.left * 2f * Time.deltaTime;
+
+                    if (mArm.localPosition.x <= -mWidthRange)
                     {
                         mArm.localPosition = new Vector3(-mWidthRange, mArm.localPosition.y, mArm.localPosition.z);
                     }
                 }
                 break;
-            case CtrlBtnType.right:
-                if (mArm.localPosition.z >= -mWidthRange)
-                {
-                    mArm.localPosition += Vector3.left * 2f * Time.deltaTime;
-
-                    if (val * 0.5f <= -mWidthRange)
-                    {
-                        mArm.localPosition = new Vector3(mArm.localPosition.x, mArm.localPosition.y, -mWidthRange);
-                    }
-                }
-                break;
             case CtrlBtnType.left:
-                if (mArm.localPosition.z <= mWidthRange)
+                if (mArm.localPosition.x <= mWidthRange)
                 {
                     mArm.localPosition += Vector3.right * 2f * Time.deltaTime;
 
-                    if (val * 0.5f >= mWidthRange)
+                    if (mArm.localPosition.x >= mWidthRange)
                     {
-                        mArm.localPosition = new Vector3(mArm.localPosition.x, mArm.localPosition.y, mWidthRange);
+                        mArm.localPosition = new Vector3(mWidthRange, mArm.localPosition.y, mArm.localPosition.z);
                     }
                 }
                 break;

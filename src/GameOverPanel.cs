@@ -44,10 +44,8 @@ public class GameOverPanel : MonoBehaviour
         // handlers.
         FindComponent();
         tip_text.localPosition = new Vector3(300,0,0);
-        // The reBegin button loads GameStart and the back button reloads GameMain. Each handler is
-        // named for the other action.
-        mReBegin_btn.onClick.AddListener(BackBtnClick);
-        mBack_btn.onClick.AddListener(ResetGameClick);
+        mReBegin_btn.onClick.AddListener(ResetGameClick);
+        mBack_btn.onClick.AddListener(BackBtnClick);
 
         // The results are read from the HUD text, so they show exactly what was displayed when the
         // run ended.

@@ -11,12 +11,6 @@ public class InitGame : MonoBehaviour
     void Awake()
     {
         instance = this;
-        // This is checked only in Awake, so it reacts only to an Escape pressed in that exact
-        // frame.
-        if (Input.GetKeyDown(KeyCode.Escape))
-        {
-            Application.Quit();
-        }
         // The banner is 12.3% of the screen height and is placed across the full width at the
         // bottom. On a 1920-pixel screen that is about 236 pixels.
         float widget = Screen.height * 0.123f;
@@ -29,6 +23,15 @@ public class InitGame : MonoBehaviour
         if (!PlayerPrefs.HasKey("playerCar"))
         {
             PlayerPrefs.SetString("playerCar", "红色耀光");
+        }
+    }
+
+    void Update()
+    {
+        // Checked every frame, so Escape quits whenever it is pressed on the start screen.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            Application.Quit();
         }
     }
 

@@ -7,7 +7,7 @@ public class LoadingPanel : MonoBehaviour {
 
     public void InitPanel(SceneType sceneType, bool isReset = false)
     {
-        if (sceneType == SceneType.prizeClaw)
+        if (sceneType == SceneType.wawajiScene)
         {
             // Scene names must be in the build settings for LoadSceneAsync to find them.
             async = SceneManager.LoadSceneAsync("PrizeClawScene");

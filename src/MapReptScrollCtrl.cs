@@ -9,5 +9,10 @@ public class MapReptScrollCtrl : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
+        mPlayer = PlayerInfo.GetInstance().Player.transform;
+        mMap1 = transform.GetChild(0).gameObject;
+        mMap2 = transform.GetChild(1).gameObject;
+        mMap1.GetComponent<Map>().InitMap(mPlayer);
+        mMap2.GetComponent<Map>().InitMap(mPlayer);
 	}
 }

@@ -7,7 +7,7 @@ public class WawajiAwardPanel : MonoBehaviour
     GameObject mFlash;
 
     // Use this for initialization
-    void Start()
+    void Awake()
     {
         mFlash = transform.Find("flash_img").gameObject;
     }
