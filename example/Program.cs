@@ -40,6 +40,8 @@ public static class Commands
         if (words.Length == 0) return;
         output.WriteLine("> " + string.Join(" ", words));
         string arg = words.Length > 1 ? words[1] : null;
+        // A path may hold spaces (Main Camera); hold's seconds come last.
+        string path = string.Join(" ", words.Skip(1).Take(words.Length - (words[0] == "hold" ? 2 : 1)));
         switch (words[0])
         {
             case "seed":
@@ -50,13 +52,13 @@ public static class Commands
                 break;
             case "tap":
             case "hold":
-                GameObject target = Find(arg);
+                GameObject target = Find(path);
                 if (target == null)
                 {
-                    output.WriteLine("no active object at " + arg);
+                    output.WriteLine("no active object at " + path);
                     return;
                 }
-                Press(target.transform.position, words[0] == "tap" ? 0 : float.Parse(words[2]));
+                Press(target.transform.position, words[0] == "tap" ? 0 : float.Parse(words[words.Length - 1]));
                 break;
             case "press":
                 Press(EmptySpot, float.Parse(arg));
@@ -74,7 +76,7 @@ public static class Commands
                 if (!TGSDK.CloseAd()) output.WriteLine("no ad on screen");
                 break;
             case "show":
-                GameObject[] shown = arg == null ? Host.Roots() : new[] { Find(arg) };
+                GameObject[] shown = arg == null ? Host.Roots() : new[] { Find(path) };
                 foreach (GameObject go in shown)
                 {
                     if (go != null) Show(go.transform, 0, output);
