@@ -59,8 +59,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? ((Component)target).gameObject;
-            Host.Root(go).persistent = true;
+            Host.Root((GameObject)target).persistent = true;
         }
     }
 
@@ -73,8 +72,7 @@ namespace UnityEngine
         internal bool asset;
         public string tag = "Untagged";
         public Transform transform { get; private set; }
-
-        public GameObject() : this("New Game Object") { }
+        public GameObject gameObject { get { return this; } }
 
         public GameObject(string name, params Type[] types)
         {
@@ -89,7 +87,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
@@ -171,7 +168,7 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get { return mParent; } set { SetParent(value); } }
+        public Transform parent { get { return mParent; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
