@@ -44,8 +44,7 @@ namespace UnityEngine.UI
         public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             // Later objects are drawn over earlier ones, children over their parents.
-            List<GameObject> drawn = new List<GameObject>();
-            Host.Walk(gameObject, drawn);
+            List<GameObject> drawn = Host.Subtree(gameObject);
             for (int i = drawn.Count - 1; i >= 0; i--)
             {
                 GameObject go = drawn[i];
