@@ -64,7 +64,7 @@ public static class Commands
                 Press(EmptySpot, float.Parse(arg));
                 break;
             case "drag":
-                Input.SetTouches(new Touch { deltaPosition = new Vector2(float.Parse(arg), 0) });
+                Input.SetTouches(new Touch { position = EmptySpot, deltaPosition = new Vector2(float.Parse(arg), 0) });
                 Host.Run(float.Parse(words[2]));
                 Input.SetTouches();
                 break;

@@ -21,12 +21,13 @@ public class WawajiAwardPanel : MonoBehaviour
         transform.Find("hide_img/award_img").GetComponent<Image>().sprite = sp;
 
         // Spins the flash one full turn every half second, looping forever after a half second
-        // delay.
+        // delay; the spin of an earlier opening is killed first.
+        mFlash.transform.DOKill();
         mFlash.transform.DORotate(new Vector3(0, 0, -360), 0.5f, RotateMode.FastBeyond360).SetLoops(-1).SetDelay(0.5f);
         transform.Find("AwardEffect").GetComponent<ParticleSystem>().Play();
 
-        // A new listener is added on every award, so the close handlers pile up on the same
-        // button.
+        // The close handler of an earlier award is removed first, so only one sits on the button.
+        transform.Find("confirmCarPanel/confirmCarButton").gameObject.GetComponent<Button>().onClick.RemoveAllListeners();
         transform.Find("confirmCarPanel/confirmCarButton").gameObject.GetComponent<Button>().onClick.AddListener(()=> { transform.gameObject.SetActive(false); });
     }
 }

@@ -275,8 +275,8 @@ public class WawajiCamera : MonoBehaviour {
         {
 
             // Touch drag scales pixel delta by 0.3, so a 10-pixel swipe turns the camera 3
-            // degrees; there is no press state, any single touch rotates.
-            if (Input.touchCount == 1)
+            // degrees; there is no press state, any single touch that is not over UI rotates.
+            if (Input.touchCount == 1 && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
             {
                 mMouseValue = Input.GetTouch(0).deltaPosition.x;
                 transform.RotateAround(mWawaji.position, Vector3.up, mMouseValue * 0.3f);

@@ -73,13 +73,13 @@ public class WawajiCar : MonoBehaviour {
                 mWawajiCtrl.PlayClawAnimation();
                 mWawajiCtrl.mIsStartClaw = false;
                 mWawajiCtrl.mIsClawing = true;
-                mWawajiCtrl.clawCar = transform;
-                mWawajiCtrl.clawCarName = transform.name;
 
                 // isRandom makes the catch roll happen once per claw cycle even if several cars
                 // touch the trigger; it is cleared when the claw returns home.
                 if (!mWawajiCtrl.isRandom)
                 {
+                    mWawajiCtrl.clawCar = transform;
+                    mWawajiCtrl.clawCarName = transform.name;
                     mWawajiCtrl.isRandom = true;
                     if(mWawajiCtrl.GetResult())
                     {

@@ -305,7 +305,7 @@ public class WawajiCtrl : MonoBehaviour {
 
         // Reaching z 1.85 ends the forward move; any running timer is replaced so only one
         // countdown drives the pull back.
-        if (mClaw.localPosition.z <= 1.85f)
+        if (mIsStartClaw && mClaw.localPosition.z <= 1.85f)
         {
             if (Coroutine != null)
             {

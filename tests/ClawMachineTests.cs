@@ -61,6 +61,13 @@ public class ClawMachineTests
         AssertAt(Home, claw);
         Assert.False(animator.GetBool("playClaw"));
         Assert.Null(Game.Find("optionCanvas/mask_img"));
+
+        // Steered as soon as the controls come back, the claw stays where it is steered.
+        PlayerPrefs.SetInt("playerGold", 1000);
+        Game.Do("tap optionCanvas/btn_root/press_btn");
+        while (Game.Find("optionCanvas/mask_img") != null) Host.Frame();
+        Game.Do("hold optionCanvas/btn_root/right_btn 0.3", "wait 2");
+        Assert.InRange(claw.localPosition.x, 0, 0.1f);
     }
 
     [Fact]
@@ -103,6 +110,19 @@ public class ClawMachineTests
         Assert.Equal("红色耀光-米色大卡车", PlayerPrefs.GetString("playerCar"));
         Game.Do("tap optionCanvas/awardPanel/confirmCarPanel/confirmCarButton");
         Assert.Null(Game.Find("optionCanvas/awardPanel"));
+
+        // Two cars under the claw: the one that was rolled for is carried, the other is left free.
+        GameObject orange = Game.Find("wawaji/橘色皮卡"), green = Game.Find("wawaji/绿色SUV");
+        for (int i = 0; i < 5 && orange.activeSelf == green.activeSelf; i++)
+        {
+            PlayerPrefs.SetInt("playerGold", 1000);
+            Game.Do("hold optionCanvas/btn_root/right_btn 0.36", "hold optionCanvas/btn_root/up_btn 0",
+                "tap optionCanvas/btn_root/press_btn", "wait 6");
+        }
+        GameObject left = orange.activeSelf ? orange : green;
+        Assert.NotEqual(orange.activeSelf, green.activeSelf);
+        Assert.Equal(left == orange ? "绿色SUV" : "橘色皮卡", Game.Get<Text>("optionCanvas/awardPanel/name_text").text);
+        Assert.False(left.GetComponent<Rigidbody>().isKinematic);
     }
 
     [Fact]
@@ -112,6 +132,11 @@ public class ClawMachineTests
         Transform camera = Camera.main.transform;
         Vector3 start = camera.position;
         BtnCtrl right = Game.Get<BtnCtrl>("optionCanvas/btn_root/right_btn");
+        // A finger that drifts on a direction button does not orbit.
+        Input.SetTouches(new Touch { position = right.transform.position, deltaPosition = new Vector2(-10, 0) });
+        Host.Run(1);
+        Input.SetTouches();
+        Assert.Equal(start, camera.position);
         Game.Do("drag -10 2");
         Assert.InRange(camera.localRotation.y, -0.75f, -0.5f);
         Assert.NotEqual(start, camera.position);

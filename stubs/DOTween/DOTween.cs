@@ -80,6 +80,12 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        /// <summary>Kills the tweens running on the target; returns how many.</summary>
+        public static int DOKill(this Transform target)
+        {
+            return TweenRunner.tweens.RemoveAll(t => t.target == target);
+        }
+
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             Vector3 start = target.eulerAngles;

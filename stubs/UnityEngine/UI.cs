@@ -14,6 +14,7 @@ namespace UnityEngine.Events
     {
         List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
     }
 }
@@ -88,11 +89,21 @@ namespace UnityEngine.EventSystems
             get { return Host.Live<EventSystem>().Find(e => true); }
         }
 
-        public bool IsPointerOverGameObject() { return Hit() != null; }
+        public bool IsPointerOverGameObject() { return Hit(Input.mousePosition) != null; }
 
-        static GameObject Hit()
+        /// <summary>Whether the finger with this id is over UI.</summary>
+        public bool IsPointerOverGameObject(int pointerId)
         {
-            PointerEventData data = new PointerEventData(null) { position = Input.mousePosition };
+            for (int i = 0; i < Input.touchCount; i++)
+            {
+                if (Input.GetTouch(i).fingerId == pointerId) return Hit(Input.GetTouch(i).position) != null;
+            }
+            return false;
+        }
+
+        static GameObject Hit(Vector2 at)
+        {
+            PointerEventData data = new PointerEventData(null) { position = at };
             List<RaycastResult> hits = new List<RaycastResult>();
             foreach (UI.GraphicRaycaster raycaster in Host.Live<UI.GraphicRaycaster>()) raycaster.Raycast(data, hits);
             return hits.Count > 0 ? hits[0].gameObject : null;
@@ -123,7 +134,7 @@ namespace UnityEngine.EventSystems
         internal static void Process()
         {
             if (current == null) return;
-            GameObject hit = Hit();
+            GameObject hit = Hit(Input.mousePosition);
             if (hit != hovered)
             {
                 Tell<IPointerExitHandler>(hovered, (h, d) => h.OnPointerExit(d));
