@@ -88,6 +88,11 @@ public class GameOverPanel : MonoBehaviour
         // The callback is set after ShowAd and replaces any earlier handler.
         Together.TGSDK.AdCloseCallback = (scene, name, award) =>
         {
+            // An ad closed before its end earns nothing, and the button stays.
+            if (!award)
+            {
+                return;
+            }
             // Parsing assumes gold_text holds a plain integer. Adding t once more makes the saved
             // total match the doubled amount shown.
             int t = System.Convert.ToInt32(gold_text.text);

@@ -64,9 +64,8 @@ public class PlayerCtrl : MonoBehaviour
 
     public void InitPlayer(Player player)
     {
-        mMaterial = gameObject.GetComponent<MeshRenderer>().material;
-        mMaterial = Instantiate<Material>(mMaterial);
-        mMaterial.color = Color.red;
+        mMaterial = player.PlayerMaterial;
+        mPlayerSpeed = player.Speed;
         gameObject.GetComponent<MeshRenderer>().material = mMaterial;
     }
     private void FixedUpdate()
@@ -98,7 +97,9 @@ public class PlayerCtrl : MonoBehaviour
                 
             }
         }
-        if (Input.GetMouseButtonUp(0))
+        // Checked as a state, not as the one-frame release, which a frame without a physics step
+        // would miss.
+        if (!Input.GetMouseButton(0))
         {
             mEnginAudio.Stop();
             mIsPlayEnginAudio = false;

@@ -155,6 +155,11 @@ public class WawajiCtrl : MonoBehaviour {
         // adds a random 80 to 99 coins.
         Together.TGSDK.AdCloseCallback = (scene, name, award) =>
         {
+            // An ad closed before its end earns nothing.
+            if (!award)
+            {
+                return;
+            }
             // Current coins are read back from the label, so the label must always hold a plain
             // integer.
             int plGlod = System.Convert.ToInt32(mGlodText.text);

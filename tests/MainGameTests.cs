@@ -82,6 +82,13 @@ public class MainGameTests
         float x = car.transform.position.x;
         Game.Do("hold Canvas/GameMenuPanel/puseBtn 0.5");
         Assert.Equal(x, car.transform.position.x);
+
+        // A car set up with a Player drives at its speed, in its material.
+        Material paint = new Material();
+        car.GetComponent<PlayerCtrl>().InitPlayer(new Player { Speed = 10, PlayerMaterial = paint });
+        Game.Do("tap Canvas/GameMenuPanel/pusePanel/pusePanel_puseBtn", "press 1");
+        Assert.InRange(car.transform.position.x - x, 9.8f, 10.4f);
+        Assert.Same(paint, car.GetComponent<MeshRenderer>().material);
     }
 
     [Fact]
