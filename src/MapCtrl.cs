@@ -11,7 +11,7 @@ public class MapCtrl : MonoBehaviour {
     private List<Transform> mRightList = new List<Transform>();
     
     // Use this for initialization
-    void OnEnable () 
+    void Awake () 
     {
         // The children named "left" and "right" hold the barrier objects.
         mLeftRoot = transform.Find("left");
@@ -21,7 +21,7 @@ public class MapCtrl : MonoBehaviour {
 
     private void InitMap()
     {
-        // OnEnable runs on every enable, so the lists are emptied first.
+        // Runs once, from Awake, so each barrier gets one Barrier however often the map is enabled.
         mLeftList.Clear();
         mRightList.Clear();
         for (int i = 0; i < mLeftRoot.childCount; i++)

@@ -53,5 +53,13 @@ public class RoadTests
         }
         Assert.True(returned);
         Assert.Equal(Vector3.zero, barrier.localPosition);
+
+        // Turned off and on again, the piece's barriers keep their pace.
+        Host.Frame();
+        float step = barrier.localPosition.x;
+        road.GetChild(1).gameObject.SetActive(false);
+        road.GetChild(1).gameObject.SetActive(true);
+        Host.Frame();
+        Assert.Equal(step * 2, barrier.localPosition.x, 3);
     }
 }
