@@ -9,13 +9,13 @@ namespace Bravanix
     /// </summary>
     public class EventTriggerListener : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerEnterHandler, IPointerExitHandler, IPointerUpHandler
     {
-        public delegate void VoidDelegate1(GameObject go, PointerEventData eventData);
+        public delegate void VoidDelegate(GameObject go, PointerEventData eventData);
 
-        public event VoidDelegate1 OnClick;
-        public event VoidDelegate1 OnDown;
-        public event VoidDelegate1 OnEnter;
-        public event VoidDelegate1 OnExit;
-        public event VoidDelegate1 OnUp;
+        public event VoidDelegate OnClick;
+        public event VoidDelegate OnDown;
+        public event VoidDelegate OnEnter;
+        public event VoidDelegate OnExit;
+        public event VoidDelegate OnUp;
 
         /// <summary>
         /// Reuses an existing listener, so repeated calls never stack a second component on one
