@@ -167,13 +167,13 @@ public class PlayerCtrl : MonoBehaviour
             {
                 tween = box_img.transform.DOShakeScale(1, 1, 10, 90);
             }
-            var t11 = other.transform.position;
+            var startPos = other.transform.position;
 
-            var t12 = new Vector3(other.transform.position.x, other.transform.position.y+0.3f, other.transform.position.z);
-            var t13 = new Vector3(other.transform.position.x, other.transform.position.y + 0.3f, other.transform.position.z-2f);
+            var liftedPos = new Vector3(other.transform.position.x, other.transform.position.y+0.3f, other.transform.position.z);
+            var endPos = new Vector3(other.transform.position.x, other.transform.position.y + 0.3f, other.transform.position.z-2f);
             // The pickup lifts 0.3 units and slides 2 units back along Z over one second, then
             // hides. Its trigger stays live during this flight.
-            other.transform.DOPath(new Vector3[] { t11, t12, t13 }, 1).OnComplete(delegate {
+            other.transform.DOPath(new Vector3[] { startPos, liftedPos, endPos }, 1).OnComplete(delegate {
 
             other.gameObject.SetActive(false);
             });
