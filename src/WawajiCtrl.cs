@@ -332,8 +332,7 @@ public class WawajiCtrl : MonoBehaviour {
 
     public Coroutine StartCoroutine()
     {
-        Coroutine mCoroutine = StartCoroutine(StartCalTime());
-        return mCoroutine;
+        return StartCoroutine(StartCalTime());
     }
 
     /// <summary>
