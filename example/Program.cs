@@ -25,7 +25,7 @@ public static class Program
 public static class Commands
 {
     /// <summary>An empty spot of the screen, where a press drives the car.</summary>
-    static readonly Vector2 EmptySpot = new Vector2(540, 300);
+    public static readonly Vector2 EmptySpot = new Vector2(540, 300);
 
     public static void Start()
     {

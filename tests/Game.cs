@@ -42,10 +42,10 @@ static class Game
     /// <summary>Holds the screen on an empty spot until the condition holds (false if it never does).</summary>
     public static bool DriveUntil(Func<bool> done, float seconds = 60)
     {
-        Input.SetMouse(true, new Vector2(540, 300));
+        Input.SetMouse(true, Commands.EmptySpot);
         bool ok = false;
         for (int i = 0; i < seconds / Time.fixedDeltaTime && !(ok = done()); i++) Host.Frame();
-        Input.SetMouse(false, new Vector2(540, 300));
+        Input.SetMouse(false, Commands.EmptySpot);
         Host.Frame();
         return ok;
     }

@@ -70,12 +70,12 @@ public class MainGameTests
         GameObject car = StartMain();
         AudioSource engine = Game.Get<AudioSource>("Map");
         Transform camera = Camera.main.transform;
-        Input.SetMouse(true, new Vector2(540, 300));
+        Input.SetMouse(true, Commands.EmptySpot);
         Host.Run(1);
         Assert.True(engine.isPlaying);
         Assert.InRange(car.transform.position.x, 4.8f, 5.2f);
         Assert.InRange(camera.position.x, 1f, 2f);
-        Input.SetMouse(false, new Vector2(540, 300));
+        Input.SetMouse(false, Commands.EmptySpot);
         Host.Frame();
         Assert.False(engine.isPlaying);
 
